@@ -1,0 +1,87 @@
+namespace SetADPTempCoeff.Tests
+{
+    using System;
+    using System.Diagnostics;
+    using System.IO;
+    using Xunit;
+
+    /// <summary>
+    /// Each test starts the stand-in instrument in a folder of its own, with its own calibration
+    /// file, and runs the built program there as users do.
+    /// </summary>
+    public class TempCoeffTests
+    {
+        private readonly string folder = Directory.CreateTempSubdirectory().FullName;
+
+        private string CalFile => Path.Combine(folder, "cal.txt");
+
+        private string Run(string[] calValues, string instrumentArgs, string programArgs)
+        {
+            File.WriteAllLines(CalFile, calValues);
+            using Process instrument = Start("Instrument.dll " + instrumentArgs + " cal.txt");
+            try
+            {
+                // Its first line tells that COM<n> is linked.
+                instrument.StandardOutput.ReadLine();
+                using Process program = Start("SetADPTempCoeff.dll " + programArgs);
+                string output = program.StandardOutput.ReadToEnd();
+                program.WaitForExit();
+                return output;
+            }
+            finally
+            {
+                instrument.Kill();
+                instrument.WaitForExit();
+            }
+        }
+
+        private Process Start(string arguments)
+        {
+            var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, arguments))
+            {
+                WorkingDirectory = folder,
+                RedirectStandardOutput = true,
+            };
+            return Process.Start(info);
+        }
+
+        [Fact]
+        public void CorrectsTheCoefficientAndStoresIt()
+        {
+            string output = Run(new[] { "10", "20", "30", "55", "70" }, "1", "62 1 1");
+
+            Assert.Equal("Current temperature coefficient is: 55\n" +
+                         "Temperature coefficient will be corrected to \"62\"!\n" +
+                         "Current temperature coefficient is: 62\n" +
+                         "Save to EEPROM...\n" +
+                         "Success!\n", output);
+            Assert.Equal(new[] { "10", "20", "30", "62", "70" }, File.ReadAllLines(CalFile));
+        }
+
+        [Fact]
+        public void DefaultsFindNoCorrectionNeededOnCom2()
+        {
+            string output = Run(new[] { "10", "20", "30", "62", "70" }, "2", "");
+
+            Assert.Equal("Current temperature coefficient is: 62\nNo correction neccessary.\n", output);
+            Assert.Equal(new[] { "10", "20", "30", "62", "70" }, File.ReadAllLines(CalFile));
+        }
+
+        [Fact]
+        public void ReportsFailureWhereTheInstrumentHoldsNoIndex3()
+        {
+            string output = Run(new[] { "10", "20", "30" }, "1", "62 1 1");
+
+            Assert.EndsWith("Setting of temperature coefficient failed!\n", output);
+            Assert.Equal(new[] { "10", "20", "30" }, File.ReadAllLines(CalFile));
+        }
+
+        [Fact]
+        public void GivesUpOnAPortOutOfRangeAfterItsRetries()
+        {
+            string output = Run(new[] { "55" }, "1", "62 1 7");
+
+            Assert.Equal("Open ComPort failed! Retry in 10 Seconds.\n", output);
+        }
+    }
+}
