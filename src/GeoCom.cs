@@ -70,18 +70,20 @@ namespace SetADPTempCoeff
                 case 4: port = COM_PORT.COM_4; break;
                 default: throw new InvalidDataException("Com port is out of range");
             }
-            // 57600 is tried first, and 19200 is tried only if that attempt reports 3077.
-            // COM_OpenConnection as shown always returns 0, so the fallback branch is never taken.
+            // 57600 is tried first, and 19200 is tried only if that attempt reports 3077. The
+            // port is closed before it is opened again, and before giving up.
             baudrate = COM_BAUD_RATE.COM_BAUD_57600;
             err = COM_OpenConnection(port, ref baudrate, 1);
             if (err == 3077)
             {
+                COM_CloseConnection();
                 baudrate = COM_BAUD_RATE.COM_BAUD_19200;
-                // On this retry COM_OpenConnection maps 19200 to no rate and passes 0 to
-                // CreateAndOpen.
                 err = COM_OpenConnection(port, ref baudrate, 1);
                 if (err != 0)
+                {
+                    COM_CloseConnection();
                     throw new Exception("Failed to open GeoCom port");
+                }
             }
         }
 
@@ -100,14 +102,13 @@ namespace SetADPTempCoeff
 
         /// <summary>
         /// Opens the port and then sends up to three null requests until one succeeds. nRetries is
-        /// not used. The result of the null requests is discarded, and the method always returns 0
-        /// even when no reply came.
+        /// not used. Returns the code of the last null request.
         /// </summary>
         private short COM_OpenConnection(COM_PORT ePort, ref COM_BAUD_RATE BaudRate, short nRetries)
         {
             byte hPort = 0;
             int hBaudrate;
-            short err;
+            short err = 0;
             short n;
 
             switch (ePort)
@@ -126,12 +127,15 @@ namespace SetADPTempCoeff
                     break;
             }
 
-            // Only 57600 is mapped. Any other rate leaves hBaudrate at 0 for CreateAndOpen.
+            // Only 57600 and 19200 are mapped. Any other rate leaves hBaudrate at 0 for CreateAndOpen.
             hBaudrate = 0;
             switch (BaudRate)
             {
                 case COM_BAUD_RATE.COM_BAUD_57600:
                     hBaudrate = 57600;
+                    break;
+                case COM_BAUD_RATE.COM_BAUD_19200:
+                    hBaudrate = 19200;
                     break;
             }
 
@@ -146,7 +150,7 @@ namespace SetADPTempCoeff
                     break;
             }
 
-            return 0;
+            return err;
         }
 
         public short COM_GetTimeOut(ref short nSeconds)

@@ -18,7 +18,7 @@ namespace SetADPTempCoeff.Tests
         private string Run(string[] calValues, string instrumentArgs, string programArgs)
         {
             File.WriteAllLines(CalFile, calValues);
-            using Process instrument = Start("Instrument.dll " + instrumentArgs + " cal.txt");
+            using Process instrument = Start("Instrument.dll " + instrumentArgs);
             try
             {
                 // Its first line tells that COM<n> is linked.
@@ -48,7 +48,7 @@ namespace SetADPTempCoeff.Tests
         [Fact]
         public void CorrectsTheCoefficientAndStoresIt()
         {
-            string output = Run(new[] { "10", "20", "30", "55", "70" }, "1", "62 1 1");
+            string output = Run(new[] { "10", "20", "30", "55", "70" }, "1 cal.txt", "62 1 1");
 
             Assert.Equal("Current temperature coefficient is: 55\n" +
                          "Temperature coefficient will be corrected to \"62\"!\n" +
@@ -59,9 +59,18 @@ namespace SetADPTempCoeff.Tests
         }
 
         [Fact]
+        public void FallsBackTo19200WhereTheInstrumentDoesNotHear57600()
+        {
+            string output = Run(new[] { "10", "20", "30", "55", "70" }, "1 cal.txt 19200", "62 1 1");
+
+            Assert.EndsWith("Success!\n", output);
+            Assert.Equal("62", File.ReadAllLines(CalFile)[3]);
+        }
+
+        [Fact]
         public void DefaultsFindNoCorrectionNeededOnCom2()
         {
-            string output = Run(new[] { "10", "20", "30", "62", "70" }, "2", "");
+            string output = Run(new[] { "10", "20", "30", "62", "70" }, "2 cal.txt", "");
 
             Assert.Equal("Current temperature coefficient is: 62\nNo correction neccessary.\n", output);
             Assert.Equal(new[] { "10", "20", "30", "62", "70" }, File.ReadAllLines(CalFile));
@@ -70,7 +79,7 @@ namespace SetADPTempCoeff.Tests
         [Fact]
         public void ReportsFailureWhereTheInstrumentHoldsNoIndex3()
         {
-            string output = Run(new[] { "10", "20", "30" }, "1", "62 1 1");
+            string output = Run(new[] { "10", "20", "30" }, "1 cal.txt", "62 1 1");
 
             Assert.EndsWith("Setting of temperature coefficient failed!\n", output);
             Assert.Equal(new[] { "10", "20", "30" }, File.ReadAllLines(CalFile));
@@ -79,7 +88,7 @@ namespace SetADPTempCoeff.Tests
         [Fact]
         public void GivesUpOnAPortOutOfRangeAfterItsRetries()
         {
-            string output = Run(new[] { "55" }, "1", "62 1 7");
+            string output = Run(new[] { "55" }, "1 cal.txt", "62 1 7");
 
             Assert.Equal("Open ComPort failed! Retry in 10 Seconds.\n", output);
         }
