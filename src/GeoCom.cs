@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -535,9 +536,7 @@ namespace SetADPTempCoeff
             {
                 if (funcerror == 0)
                 {
-                    // The value is parsed as Int32 and then converted, so a reply above
-                    // int.MaxValue throws even though the result is a uint.
-                    rulStatus = Convert.ToUInt32(ExtractInt32(aReply, 0));
+                    rulStatus = ExtractUInt32(aReply, 0);
                 }
                 else
                     return funcerror;
@@ -633,10 +632,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            // Doubles are formatted with the current culture. Under a culture with a decimal
-            // comma, 0.5 is sent as "0,5", which adds an extra field to the request. The same
-            // applies to every double parameter below.
-            aRequest = string.Format("%R1Q,3022,{0}:{1},{2}", aTransID, dElOffset, bCalWrite == BOOLE.TRUE ? 1 : 0);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,3022,{0}:{1},{2}", aTransID, dElOffset, bCalWrite == BOOLE.TRUE ? 1 : 0);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -775,7 +771,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,2076,{0}:{1},{2}", aTransID, dL_Index, dQ_Index);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,2076,{0}:{1},{2}", aTransID, dL_Index, dQ_Index);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -840,7 +836,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,6004,{0}:{1},{2}", aTransID, RefOmega.adValue0, RefOmega.adValue1);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,6004,{0}:{1},{2}", aTransID, RefOmega.adValue0, RefOmega.adValue1);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -926,12 +922,10 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            // The scan mode is formatted by its enum name, not its number, unlike the ushort cast
-            // in MOT_ScanSpeed_6059.
-            aRequest = string.Format("%R1Q,6058,{0}:{1},{2},{3},{4},{5},{6},{7},{8}", aTransID, dCenter_Hz, dCenter_V,
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,6058,{0}:{1},{2},{3},{4},{5},{6},{7},{8}", aTransID, dCenter_Hz, dCenter_V,
                  dWindowWidth, dWindowHeight,
                  ulNumberLines, ulNumberPoints, dLineTime,
-                 unScanMode);
+                 (ushort)unScanMode);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -959,7 +953,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,6059,{0}:{1},{2},{3},{4},{5},{6}", aTransID, dWindowWidth, dWindowHeight,
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,6059,{0}:{1},{2},{3},{4},{5},{6}", aTransID, dWindowWidth, dWindowHeight,
                 ulNumberLines, ulNumberPoints, dMaxLidarSpeed, (ushort)unScanMode);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
@@ -989,7 +983,7 @@ namespace SetADPTempCoeff
             string aReply = "";
             short aTransID = GetNextTransID();
             // The last field is always sent as 0; bDummy is ignored.
-            aRequest = string.Format("%R1Q,9027,{0}:{1},{2},{3},{4},{5}", aTransID, dHz, dV, (short)ePOSMode, (short)eATRMode, 0);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,9027,{0}:{1},{2},{3},{4},{5}", aTransID, dHz, dV, (short)ePOSMode, (short)eATRMode, 0);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -1009,7 +1003,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,9096,{0}:{1},{2},{3}", aTransID, dElTrgAngle, ulNumberTrg, dDeltaAngle);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,9096,{0}:{1},{2},{3}", aTransID, dElTrgAngle, ulNumberTrg, dDeltaAngle);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -1043,7 +1037,7 @@ namespace SetADPTempCoeff
             spl1 = answer.Split(delimeters[1]);
             spl2 = spl1[1].Split(delimeters[0]);
 
-            return Convert.ToDouble(spl2[1 + index]);
+            return Convert.ToDouble(spl2[1 + index], CultureInfo.InvariantCulture);
         }
 
         private short ExtractShort(string answer, ushort index)
@@ -1157,7 +1151,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,2171,{0}:{1},{2},{3}", aTransID, dTemperature, dElevationOffset, dRangeOffset);
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,2171,{0}:{1},{2},{3}", aTransID, dTemperature, dElevationOffset, dRangeOffset);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -1182,16 +1176,17 @@ namespace SetADPTempCoeff
 
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
-            // Unlike most methods, this returns early when the send fails. It parses the values
-            // before checking the header, so a reply with an error code and no data fields throws
-            // instead of returning that code.
+            // Unlike most methods, this returns early when the send fails.
             if (comerror != 0)
                 return comerror;
+            short funcerror = CheckHeader(aTransID, aReply);
+            if (funcerror != 0)
+                return funcerror;
 
             dLengthIncl = ExtractDouble(aReply, 0);
             dCrossIncl = ExtractDouble(aReply, 1);
 
-            return CheckHeader(aTransID, aReply);
+            return funcerror;
         }
 
         public short MOT_ScanInit_6082(double dCenter_Hz, double dCenter_V,
@@ -1202,7 +1197,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,6082,{0}:{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}", aTransID, dCenter_Hz, dCenter_V,
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,6082,{0}:{1},{2},{3},{4},{5},{6},{7},{8},{9},{10}", aTransID, dCenter_Hz, dCenter_V,
                  dWindowWidth, dWindowHeight,
                  ulNumberLines, ulNumberPoints, dLineTime,
                  (ushort)unScanMode, (ushort)ulWfdMode, (int)eAngMode);
@@ -1238,7 +1233,7 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            aRequest = string.Format("%R1Q,6081,{0}:{1},{2},{3},{4},{5},{6},{7}", aTransID, dWindowWidth, dWindowHeight,
+            aRequest = string.Format(CultureInfo.InvariantCulture, "%R1Q,6081,{0}:{1},{2},{3},{4},{5},{6},{7}", aTransID, dWindowWidth, dWindowHeight,
                 ulNumberLines, ulNumberPoints, dMaxLidarSpeed, (ushort)unScanMode, (ushort)ulWfdMode);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
@@ -1367,11 +1362,12 @@ namespace SetADPTempCoeff
             short comerror = COM_SendAndWait(aRequest, ref aReply);
             if (comerror != 0)
                 return comerror;
-            // Parses the data before checking the header, so an error reply without these fields
-            // throws.
+            short funcerror = CheckHeader(aTransID, aReply);
+            if (funcerror != 0)
+                return funcerror;
             rlStatusWord = ExtractInt32(aReply, 0);
             rlError = ExtractInt32(aReply, 1);
-            return CheckHeader(aTransID, aReply);
+            return funcerror;
         }
 
         public short CSV_ExecGeneric_5142(ushort unFunctionID, string InParam, ref string OutParam)
@@ -1527,21 +1523,19 @@ namespace SetADPTempCoeff
             //if we sent the request without errors, check the header
             funcerror = CheckHeader(aTransID, aReply);
 
-            // The value is found by a pattern on the raw reply rather than by field position. The
-            // pattern only matches lowercase hex digits and 'x'. With no match, Current throws
-            // InvalidOperationException; this runs before comerror is checked, so a timeout also
-            // ends in an exception.
-            MatchCollection mm = Regex.Matches(aReply, @".??Read: ([x0123456789abcdef]+) .*");
-            IEnumerator enm = mm.GetEnumerator();
-            enm.MoveNext();
-            String hVal = ((Match)(enm.Current)).Groups[1].Value;
-            // Convert.ToUInt32 with base 16 also accepts a leading "0x".
-            value = (Convert.ToUInt32(hVal, 16));
-
+            value = 0;
             if (comerror == 0)
             {
                 if (funcerror == 0)
                 {
+                    // The value is found by a pattern on the raw reply rather than by field
+                    // position. The pattern only matches lowercase hex digits and 'x'.
+                    MatchCollection mm = Regex.Matches(aReply, @".??Read: ([x0123456789abcdef]+) .*");
+                    IEnumerator enm = mm.GetEnumerator();
+                    enm.MoveNext();
+                    String hVal = ((Match)(enm.Current)).Groups[1].Value;
+                    // Convert.ToUInt32 with base 16 also accepts a leading "0x".
+                    value = (Convert.ToUInt32(hVal, 16));
                 }
                 else
                     return funcerror;

@@ -27,8 +27,7 @@ namespace SetADPTempCoeff
                 try
                 {
                     // Any exception, including one from SetTempCoeff after a successful open,
-                    // leaves geoCom null only if the constructor threw; if reading fails after
-                    // construction the loop ends without retrying.
+                    // closes the port and leads to a retry.
                     geoCom = new GeoCom(comPort);
                     SetTempCoeff(geoCom, setTempCoeff);
                 }
@@ -36,6 +35,8 @@ namespace SetADPTempCoeff
                 {
                     // With reCon = 5 the tool tries at most five times, sleeping 10 s after each
                     // failure, including the last.
+                    geoCom?.COM_CloseConnection();
+                    geoCom = null;
                     reCon--;
                     Console.WriteLine("Open ComPort failed! Retry in 10 Seconds.");
                     Thread.Sleep(10000);

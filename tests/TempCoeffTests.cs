@@ -2,12 +2,13 @@ namespace SetADPTempCoeff.Tests
 {
     using System;
     using System.Diagnostics;
+    using System.Globalization;
     using System.IO;
     using Xunit;
 
     /// <summary>
     /// Each test starts the stand-in instrument in a folder of its own, with its own calibration
-    /// file, and runs the built program there as users do.
+    /// file, and runs the built program there as users do, or GeoCom's own calls.
     /// </summary>
     public class TempCoeffTests
     {
@@ -33,6 +34,29 @@ namespace SetADPTempCoeff.Tests
                 instrument.Kill();
                 instrument.WaitForExit();
             }
+        }
+
+        /// <summary>
+        /// Makes GeoCom's calls on COM1 of the stand-in, which answers what it doesn't hold with
+        /// 3081 and no data, and returns the requests and replies that it printed.
+        /// </summary>
+        private string RunCalls(Action<GeoCom> calls)
+        {
+            File.WriteAllLines(CalFile, new[] { "55" });
+            using Process instrument = Start("Instrument.dll 1 cal.txt");
+            try
+            {
+                instrument.StandardOutput.ReadLine();
+                Directory.SetCurrentDirectory(folder);
+                var geoCom = new GeoCom(1);
+                calls(geoCom);
+                geoCom.COM_CloseConnection();
+            }
+            finally
+            {
+                instrument.Kill();
+            }
+            return instrument.StandardOutput.ReadToEnd();
         }
 
         private Process Start(string arguments)
@@ -91,6 +115,34 @@ namespace SetADPTempCoeff.Tests
             string output = Run(new[] { "55" }, "1 cal.txt", "62 1 7");
 
             Assert.Equal("Open ComPort failed! Retry in 10 Seconds.\n", output);
+        }
+
+        [Fact]
+        public void SendsNumbersInTheProtocolsFormUnderADecimalCommaCulture()
+        {
+            double scanDuration = 0;
+            string log = RunCalls(geoCom =>
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(3081, geoCom.ANG_SetElOffset_3022(0.5, BOOLE.TRUE));
+                Assert.Equal(3081, geoCom.MOT_ScanInit_6058(1.5, 0, 0, 0, 1, 1, 0, MOT_SCAN_MODE.SAWTOOTH, ref scanDuration));
+            });
+
+            Assert.Contains(",3022,2:0.5,1 with", log);
+            Assert.Contains(",6058,3:1.5,0,0,0,1,1,0,0 with", log);
+        }
+
+        [Fact]
+        public void ReturnsTheInstrumentsCodeWhereItsReplyHoldsNoData()
+        {
+            double lengthIncline = 0, crossIncline = 0;
+            int statusWord = 0, error = 0;
+            RunCalls(geoCom =>
+            {
+                Assert.Equal(3081, geoCom.TMC_GetTilt_2174(TMC_SCN_INCLINE_PRG.TILT_MODE_RAW, ref lengthIncline, ref crossIncline));
+                Assert.Equal(3081, geoCom.CSV_GetStatusInfo_5115(ref statusWord, ref error));
+                Assert.Equal(3081, geoCom.Read_FPGA_Register_6066(255, out _));
+            });
         }
     }
 }
