@@ -75,7 +75,7 @@ namespace SetADPTempCoeff
             // port is closed before it is opened again, and before giving up.
             baudrate = COM_BAUD_RATE.COM_BAUD_57600;
             err = COM_OpenConnection(port, ref baudrate, 1);
-            if (err == 3077)
+            if (err == GRC_TYPE.GRC_COM_TIMEDOUT)
             {
                 COM_CloseConnection();
                 baudrate = COM_BAUD_RATE.COM_BAUD_19200;
@@ -237,7 +237,7 @@ namespace SetADPTempCoeff
                 {
                     _history.Enqueue(Tuple.Create(false, string.Format("Timeout after {0}sec", timeout), DateTime.Now,
                         (StackTrace)null));
-                    err = 3077;
+                    err = GRC_TYPE.GRC_COM_TIMEDOUT;
                 }
             }
             return err;
@@ -251,91 +251,91 @@ namespace SetADPTempCoeff
         {
             switch (RetCode)
             {
-                case (0):
+                case GRC_TYPE.GRC_OK:
                     szErrText = "Function successfully completed.";
                     break;
-                case (1):
+                case GRC_TYPE.GRC_UNDEFINED:
                     szErrText = "Unknown error, result unspecified.";
                     break;
-                case (2):
+                case GRC_TYPE.GRC_IVPARAM:
                     szErrText = "Invalid parameter detected. Result unspecified.";
                     break;
-                case (3):
+                case GRC_TYPE.GRC_IVRESULT:
                     szErrText = "Invalid result.";
                     break;
-                case (4):
+                case GRC_TYPE.GRC_FATAL:
                     szErrText = "Fatal error.";
                     break;
-                case (5):
+                case GRC_TYPE.GRC_NOT_IMPL:
                     szErrText = "Not implemented yet.";
                     break;
-                case (6):
+                case GRC_TYPE.GRC_TIME_OUT:
                     szErrText = "Function execution timed out.\nResult unspecified.";
                     break;
-                case (7):
+                case GRC_TYPE.GRC_SET_INCOMPL:
                     szErrText = "Parameter setup for subsystem is incomplete.";
                     break;
-                case (8):
+                case GRC_TYPE.GRC_ABORT:
                     szErrText = "Function execution has been aborted.";
                     break;
-                case (9):
+                case GRC_TYPE.GRC_NOMEMORY:
                     szErrText = "Fatal error - not enough memory.";
                     break;
-                case (10):
+                case GRC_TYPE.GRC_NOTINIT:
                     szErrText = "Fatal error - subsystem not initialized.";
                     break;
-                case (12):
+                case GRC_TYPE.GRC_SHUT_DOWN:
                     szErrText = "Subsystem is down.";
                     break;
-                case (267):
+                case GRC_TYPE.GRC_ANG_OUT_OF_RANGE:
                     szErrText = "Value out of range";
                     break;
-                case (316):
+                case GRC_TYPE.GRC_ANG_INC_OLD_PLANE:
                     szErrText = "Inclination plane out of time range";
                     break;
-                case (317):
+                case GRC_TYPE.GRC_ANG_INC_NO_PLANE:
                     szErrText = "Inclination no plane available";
                     break;
-                case (792):
+                case GRC_TYPE.GRC_EDM_NOT_IN_NADIR_POS:
                     szErrText = "Laser not in nadir position during initialization";
                     break;
-                case (825):
+                case GRC_TYPE.GRC_EDM_NOTPRECISE:
                     szErrText = "Laser calibration failed";
                     break;
-                case (1801):
+                case GRC_TYPE.GRC_MOT_V_ENCODER:
                     szErrText = "Vertical encoder/moter error";
                     break;
-                case (1802):
+                case GRC_TYPE.GRC_MOT_HZ_ENCODER:
                     szErrText = "Horizontal encoder/moter error";
                     break;
-                case (1803):
+                case GRC_TYPE.GRC_MOT_HZ_V_ENCODER:
                     szErrText = "Horizontal and vertical encoder/moter error";
                     break;
-                case (1804):
+                case GRC_TYPE.GRC_MOT_HZ_MOTOR_ERROR:
                     szErrText = "Horizontal moter error";
                     break;
-                case (1805):
+                case GRC_TYPE.GRC_MOT_V_MOTOR_ERROR:
                     szErrText = "Vertical moter error";
                     break;
-                case (1806):
+                case GRC_TYPE.GRC_MOT_TIMEOUT:
                     szErrText = "General timeout";
                     break;
-                case (1807):
+                case GRC_TYPE.GRC_MOT_HZ_TIMEOUT:
                     szErrText = "Timeout of azimuth positioning system";
                     break;
-                case (1808):
+                case GRC_TYPE.GRC_MOT_V_TIMEOUT:
                     szErrText = "Timeout of elevation positioning system";
                     break;
-                case (1809):
+                case GRC_TYPE.GRC_MOT_SCAN_STOPPED:
                     szErrText = "Scan stopped (during scan)";
                     break;
-                case (3077):
+                case GRC_TYPE.GRC_COM_TIMEDOUT:
                     szErrText = "Request timed out.";
                     break;
-                case (3093):
+                case GRC_TYPE.GRC_COM_TR_ID_MISMATCH:
                     szErrText = "TRANSACTIONS ID mismatch.";
                     break;
-                case (3094):
+                case GRC_TYPE.GRC_COM_NOT_GEOCOM:
                     szErrText = "Protocol not recognizable.";
                     break;
                 default:
@@ -1138,12 +1138,12 @@ namespace SetADPTempCoeff
                 transID = Convert.ToInt16(spl2[2]);
 
                 if (transID != transactionId)
-                    return 3093;  //TRANSACTIONID_ERROR
+                    return GRC_TYPE.GRC_COM_TR_ID_MISMATCH;
 
                 // With a matching id, the instrument's own return code becomes the result.
                 return CheckReturnCode(answer);
             }
-            return 3094; //INVALID ANSWER
+            return GRC_TYPE.GRC_COM_NOT_GEOCOM;
         }
 
         public short TMC_UpdateKinParameters_2171(double dTemperature, double dElevationOffset, double dRangeOffset)
