@@ -47,8 +47,7 @@ namespace SetADPTempCoeff
             // specify read time out
             serialPort.ReadTimeout = (int)timeOutms;
             // Throws TimeoutException when the timeout elapses before a CR/LF arrives.
-            string toReceive = serialPort.ReadLine();
-            return toReceive;
+            return serialPort.ReadLine();
         }
 
         public void WriteLine(string toTransmit)

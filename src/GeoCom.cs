@@ -1402,8 +1402,8 @@ namespace SetADPTempCoeff
             string aRequest = "";
             string aReply = "";
             short aTransID = GetNextTransID();
-            // 250 is sent as a quoted string parameter.
-            aRequest = string.Format("%R1Q,1074,{0}:\"{1}\"", aTransID, (ushort)250);
+            // The function id is sent as a quoted string parameter.
+            aRequest = string.Format("%R1Q,1074,{0}:\"{1}\"", aTransID, EDM_DEBUGCMD.FUNC_ID_GETBOARDID);
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             short funcerror = CheckHeader(aTransID, aReply);
@@ -1516,7 +1516,7 @@ namespace SetADPTempCoeff
 
             //create request and send it
             aRequest = String.Format("%R1Q,{0},{1}:{2},{3},\"{4}\"", 
-                ushort.Parse("6066"), aTransID, ushort.Parse("201"), scanAddress.Length, scanAddress);
+                6066, aTransID, 201, scanAddress.Length, scanAddress);
             short funcerror, comerror;
             comerror = COM_SendAndWait(aRequest, ref aReply);
 
@@ -1533,9 +1533,9 @@ namespace SetADPTempCoeff
                     MatchCollection mm = Regex.Matches(aReply, @".??Read: ([x0123456789abcdef]+) .*");
                     IEnumerator enm = mm.GetEnumerator();
                     enm.MoveNext();
-                    String hVal = ((Match)(enm.Current)).Groups[1].Value;
+                    String hVal = ((Match)enm.Current).Groups[1].Value;
                     // Convert.ToUInt32 with base 16 also accepts a leading "0x".
-                    value = (Convert.ToUInt32(hVal, 16));
+                    value = Convert.ToUInt32(hVal, 16);
                 }
                 else
                     return funcerror;
