@@ -370,8 +370,8 @@ namespace SetADPTempCoeff
             short comerror = COM_SendAndWait(aRequest, ref aReply);
 
             // CheckHeader runs even when the send failed. After a timeout aReply is still "",
-            // which has no ':' and throws IndexOutOfRangeException in CheckReturnCode instead of
-            // returning comerror. The same order is used by most methods below.
+            // for which it yields 3094, and comerror is returned. The same order is used by most
+            // methods below.
             short funcerror = CheckHeader(aTransID, aReply);
             if (comerror == 0)
             {
